@@ -1,7 +1,5 @@
 using System;
 using System.Linq.Expressions;
-using DynamicExpresso.Exceptions;
-using DynamicExpresso.Resources;
 
 namespace DynamicExpresso.Lanmeria
 {
