@@ -17,7 +17,6 @@ namespace DynamicExpresso.ExpressionVar
         }
         public override DynamicMetaObject BindSetMember(SetMemberBinder binder, DynamicMetaObject value)
         {
-            string memberVal = "SetMemberValue";
             // Type restriction lets the rule be cached and reused only when the target has this
             // same runtime type.
             var restrictions = BindingRestrictions.GetTypeRestriction(this.Expression, this.LimitType);
@@ -25,26 +24,25 @@ namespace DynamicExpresso.ExpressionVar
                Expression.Constant(binder.Name),
                Expression.Convert(value.Expression, typeof(object))
             };
-            var instance = Expression.Call(
+            var call = Expression.Call(
                      Expression.Convert(this.Expression, this.LimitType),
-                     typeof(ExpressionDynVar).GetMethod(memberVal),
+                     typeof(ExpressionDynVar).GetMethod(nameof(ExpressionDynVar.SetMemberValue)),
                      args
                      );
-            return new DynamicMetaObject(instance, restrictions);
+            return new DynamicMetaObject(call, restrictions);
         }
         public override DynamicMetaObject BindGetMember(GetMemberBinder binder)
         {
-            string memberVal = "GetMemberValueToDynVar";
-            Expression[] valargs = new Expression[1] {
+            Expression[] args = new Expression[1] {
                 Expression.Constant(binder.Name)
                 };
             // Reads go through GetMemberValueToDynVar so the result is again a wrapper, letting
             // chained access like a.b.c keep binding here.
-            Expression field = Expression.Call(
+            Expression call = Expression.Call(
                 Expression.Convert(this.Expression, this.LimitType),
-                typeof(ExpressionDynVar).GetMethod(memberVal),
-                valargs);
-            return new DynamicMetaObject(field, BindingRestrictions.GetTypeRestriction(this.Expression, this.LimitType));
+                typeof(ExpressionDynVar).GetMethod(nameof(ExpressionDynVar.GetMemberValueToDynVar)),
+                args);
+            return new DynamicMetaObject(call, BindingRestrictions.GetTypeRestriction(this.Expression, this.LimitType));
         }
     }
 }
