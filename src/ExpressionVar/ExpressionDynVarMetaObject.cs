@@ -1,4 +1,3 @@
-using System;
 using System.Dynamic;
 using System.Linq.Expressions;
 
